@@ -1,0 +1,26 @@
+using System.ServiceProcess;
+using GarlevelServiceHost;
+
+namespace IxriNo
+{
+    static class Program
+    {
+        private static void Main(string[] argv)
+        {
+            // Only the exact single argument "/asapp" selects standalone mode; anything else runs
+            // as a service.
+            if (argv != null && argv.Length == 1 && argv[0] == "/asapp")
+            {
+                //Running in standalone mode! In that case we wait 5 minutes after start then exit.
+                IxriNo a = new IxriNo();
+                a.Start(argv);
+                // 5 * 60 * 1000 = 300000 ms, five minutes.
+                System.Threading.Thread.Sleep(5 * 60 * 1000);
+                a.StopHost();
+            }
+            else
+                ServiceBase.Run(new ServiceBase[]
+                    { new IxriNo() });
+        }
+    }
+}
