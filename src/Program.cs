@@ -12,11 +12,11 @@ namespace IxriNo
             if (argv != null && argv.Length == 1 && argv[0] == "/asapp")
             {
                 //Running in standalone mode! In that case we wait 5 minutes after start then exit.
-                IxriNo a = new IxriNo();
-                a.Start(argv);
+                IxriNo service = new IxriNo();
+                service.Start(argv);
                 // 5 * 60 * 1000 = 300000 ms, five minutes.
                 System.Threading.Thread.Sleep(5 * 60 * 1000);
-                a.StopHost();
+                service.StopHost();
             }
             else
                 ServiceBase.Run(new ServiceBase[]
