@@ -1,5 +1,4 @@
 using System.ServiceProcess;
-using GarlevelServiceHost;
 
 namespace IxriNo
 {
