@@ -13,7 +13,6 @@ namespace IxriNo
                 //Running in standalone mode! In that case we wait 5 minutes after start then exit.
                 IxriNo service = new IxriNo();
                 service.Start(argv);
-                // 5 * 60 * 1000 = 300000 ms, five minutes.
                 System.Threading.Thread.Sleep(5 * 60 * 1000);
                 service.StopHost();
             }
